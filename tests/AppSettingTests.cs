@@ -78,7 +78,7 @@ namespace brireTor.Tests
         [Fact]
         public void RecentFilesAreKeptInTheSettings()
         {
-            var settings = new SettingsPropertyCollection { AppSetting("MaxMru", "3") };
+            var settings = new SettingsPropertyCollection { AppSetting("MaxMru", "4") };
             for (int i = 1; i <= 16; i++)
             {
                 settings.Add(AppSetting("File" + i, ""));
@@ -86,7 +86,7 @@ namespace brireTor.Tests
             var provider = new AppSettingsMenuProvider(Manager(settings));
 
             var menu = new MruStripMenu(new ToolStripMenuItem("Recent"), filename => { }, provider, "File");
-            foreach (string filename in new[] { "a.pdf", "b.pdf", "c.pdf", "d.pdf", "b.pdf" })
+            foreach (string filename in new[] { "a.pdf", "b.pdf", "c.pdf", "d.pdf", "e.pdf", "c.pdf" })
             {
                 menu.AddFile(filename);
             }
@@ -94,10 +94,10 @@ namespace brireTor.Tests
 
             string clicked = null;
             var again = new MruStripMenu(new ToolStripMenuItem("Recent"), filename => clicked = filename, provider, "File");
-            Assert.Equal(new[] { "b.pdf", "d.pdf", "c.pdf" }, again.MenuItems.Cast<MruStripMenu.MruMenuItem>().Select(item => item.Filename));
+            Assert.Equal(new[] { "c.pdf", "e.pdf", "d.pdf", "b.pdf" }, again.MenuItems.Cast<MruStripMenu.MruMenuItem>().Select(item => item.Filename));
 
             again.MenuItems[1].PerformClick();
-            Assert.Equal("d.pdf", clicked);
+            Assert.Equal("e.pdf", clicked);
         }
     }
 }
