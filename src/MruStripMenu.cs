@@ -13,6 +13,7 @@ namespace brireTor
         private readonly ToolStripMenuItem _recentFileMenuItem;
         private readonly Action<string> _clickedHandler;
         private readonly IMruMenuProvider _provider;
+        // AppSettingsMenuProvider keeps up to 16 entries; its Load sets the value in use.
         private int _maxEntries = 16;
 
         public MruStripMenu(ToolStripMenuItem recentFileMenuItem, Action<string> clickedHandler, IMruMenuProvider provider, string registryKeyName)

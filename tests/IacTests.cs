@@ -68,14 +68,10 @@ namespace brireTor.Tests
         }
 
         [Fact]
-        public void ColoursAndFontsConvertForTheGridAndBack()
+        public void FontsConvertForTheGridAndBack()
         {
+            // Colours go both ways in PropertyBagTests, through the bag.
             IacObject field = FormField();
-            field.SetAttribute("BorderColor", IacAttributeType.iaColor, ColorTranslator.ToWin32(Color.Red));
-            var colour = (Color)IacConverter.ConvertForGrid(field, field.Attribute("BorderColor"));
-            Assert.Equal(Color.Red.ToArgb(), colour.ToArgb());
-            Assert.Equal(ColorTranslator.ToWin32(Color.Blue), IacConverter.ConvertFromGrid(new PropertySpecEventArgs(null, Color.Blue)));
-
             field.AddAttribute("Font", IacAttributeType.iaFont);
             var font = (Font)IacConverter.ConvertForGrid(field, field.Attribute("Font"));
             Assert.Equal(10f, font.Size);
