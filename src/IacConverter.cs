@@ -4,6 +4,7 @@ namespace brireTor
 {
     using System;
     using System.Drawing;
+    using System.Globalization;
     using Amyuni.PDFCreator;
 
 	/// <summary>
@@ -43,7 +44,7 @@ namespace brireTor
 					string[] fontInfo = Convert.ToString(strValue).Split(",".ToCharArray());
 
 					string fontName = fontInfo[0];
-					float fontSize = Convert.ToSingle(fontInfo[1]);
+					float fontSize = Convert.ToSingle(fontInfo[1], CultureInfo.InvariantCulture);
 					bool fontBold = (Convert.ToInt32(fontInfo[2]) >= 700);
 					bool fontItalic = (Convert.ToInt32(fontInfo[3]) == 1);
 					bool fontUnderline = (Convert.ToInt32(fontInfo[4]) == 1);
@@ -83,7 +84,7 @@ namespace brireTor
 			if(e.Value is System.Drawing.Font)
 			{
 				System.Drawing.Font fnt = e.Value as System.Drawing.Font;
-				string strFont = fnt.Name + "," + Convert.ToString(fnt.Size) + "," + (fnt.Bold?"700":"400") + "," +
+				string strFont = fnt.Name + "," + Convert.ToString(fnt.Size, CultureInfo.InvariantCulture) + "," + (fnt.Bold?"700":"400") + "," +
 					(fnt.Italic?"1":"0") + "," + (fnt.Underline?"1":"0") + ",";
 				ret = strFont;
 			}

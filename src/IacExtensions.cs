@@ -162,7 +162,7 @@ namespace brireTor
                     }
 
                     // special case data stored in IAC as strings for multi-lines
-                    if (attribute.Type == IacAttributeType.iaString || attribute.Type == IacAttributeType.iaWideString)
+                    if (attribute.Type == (IacAttributeType.iaString | IacAttributeType.iaArray) || attribute.Type == (IacAttributeType.iaWideString | IacAttributeType.iaArray))
                     {
                         pSpec.ConverterTypeName = typeof(MultiLineStringConverter).FullName;
                         pSpec.EditorTypeName = typeof(MultiLineStringEditor).FullName;

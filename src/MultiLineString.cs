@@ -11,8 +11,6 @@ using System.Windows.Forms.Design;
 
 namespace brireTor
 {
-    [TypeConverter(typeof(MultiLineStringConverter))]
-    [Editor(typeof(MultiLineStringEditor), typeof(UITypeEditor))]
     public class MultiLineString
     {
         private readonly string _text;

@@ -2,6 +2,7 @@ using Amyuni.PDFCreator;
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
@@ -81,6 +82,21 @@ namespace brireTor.Tests
             font = (Font)IacConverter.ConvertForGrid(field, field.Attribute("Font"));
             Assert.True(!font.Bold && !font.Italic && font.Underline);
             Assert.Equal(font.Name + ",12,400,0,1,", IacConverter.ConvertFromGrid(new PropertySpecEventArgs(null, font)));
+
+            // A fractional size keeps its point where the locale writes a comma.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                field.Attribute("Font").Value = IacConverter.ConvertFromGrid(new PropertySpecEventArgs(null, new Font("Arial", 10.5f, FontStyle.Bold)));
+                font = (Font)IacConverter.ConvertForGrid(field, field.Attribute("Font"));
+                Assert.Equal(10.5f, font.Size);
+                Assert.True(font.Bold);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         private class EditorService : IWindowsFormsEditorService, IServiceProvider
@@ -106,10 +122,13 @@ namespace brireTor.Tests
             object forGrid = IacConverter.ConvertForGrid(field, field.Attribute("Lines"));
             Assert.Equal(new MultiLineString("one\rtwo"), forGrid);
 
-            var editor = (MultiLineStringEditor)TypeDescriptor.GetEditor(typeof(MultiLineString), typeof(System.Drawing.Design.UITypeEditor));
+            var bag = new IacPropertyBag { SelectedObject = field };
+            bag.Properties.AddRange(field.GetPropertySpecs());
+            PropertyDescriptor lines = TypeDescriptor.GetProperties(bag)["Lines"];
+            var editor = (MultiLineStringEditor)lines.GetEditor(typeof(System.Drawing.Design.UITypeEditor));
             object edited = editor.EditValue(null, new EditorService(), forGrid);
             Assert.Equal("one\rthree", IacConverter.ConvertFromGrid(new PropertySpecEventArgs(null, edited)));
-            TypeConverter converter = TypeDescriptor.GetConverter(typeof(MultiLineString));
+            var converter = (MultiLineStringConverter)lines.Converter;
             Assert.Equal("one\rthree", converter.ConvertToString(edited));
             // A grid that converts the editor's value to the property's type must still get the lines.
             Assert.Same(edited, converter.ConvertFrom(edited));
