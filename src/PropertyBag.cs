@@ -93,7 +93,7 @@ namespace brireTor
 
             private static object CreateNamed(string typeName)
             {
-                return Activator.CreateInstance(typeof(PropertyBag).Assembly.GetType(typeName) ?? Type.GetType(typeName, true));
+                return Activator.CreateInstance(typeof(PropertyBag).Assembly.GetType(typeName, true));
             }
         }
     }

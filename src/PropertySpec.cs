@@ -23,11 +23,11 @@ namespace brireTor
         /// </summary>
         public object DefaultValue { get; set; }
         /// <summary>
-        /// Full name of a TypeConverter, looked up in this assembly first.
+        /// Full name of a TypeConverter, looked up in this assembly.
         /// </summary>
         public string ConverterTypeName { get; set; }
         /// <summary>
-        /// Full name of a UITypeEditor, looked up in this assembly first.
+        /// Full name of a UITypeEditor, looked up in this assembly.
         /// </summary>
         public string EditorTypeName { get; set; }
     }

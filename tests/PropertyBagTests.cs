@@ -1,7 +1,6 @@
 using Amyuni.PDFCreator;
 using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Design;
 using Xunit;
 
 namespace brireTor.Tests
@@ -13,11 +12,6 @@ namespace brireTor.Tests
         {
             var table = new PropertyTable();
             table.Properties.Add(new PropertySpec("Title", typeof(string)) { Category = "Data", DefaultValue = "none" });
-            table.Properties.Add(new PropertySpec("Notes", typeof(MultiLineString))
-            {
-                ConverterTypeName = typeof(MultiLineStringConverter).FullName,
-                EditorTypeName = typeof(MultiLineStringEditor).FullName
-            });
             table["Title"] = "Invoice";
 
             PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(table);
@@ -31,9 +25,6 @@ namespace brireTor.Tests
             title.ResetValue(table);
             Assert.Equal("none", table["Title"]);
             Assert.False(title.CanResetValue(table));
-
-            Assert.IsType<MultiLineStringConverter>(properties["Notes"].Converter);
-            Assert.IsType<MultiLineStringEditor>(properties["Notes"].GetEditor(typeof(UITypeEditor)));
         }
 
         [Fact]
