@@ -120,7 +120,7 @@ namespace brireTor
 
                         // SingleOrDefault yields null when the setting is new and throws when the
                         // file holds two elements with that name.
-                        XElement xSetting = xdoc.XPathSelectElements(setting_xpath).Select(n => n).SingleOrDefault();
+                        XElement xSetting = xdoc.XPathSelectElements(setting_xpath).SingleOrDefault();
 
                         // add an element for each new setting
                         if (xSetting == null)
@@ -134,7 +134,7 @@ namespace brireTor
                                 new XElement("actual", s.DefaultValue)); // set actual to default on init
 
                             string parent_xpath = "settings";
-                            XElement xparent = xdoc.XPathSelectElements(parent_xpath).Select(n => n).SingleOrDefault();
+                            XElement xparent = xdoc.XPathSelectElements(parent_xpath).SingleOrDefault();
 
                             xparent.Add(xchild);
                         }
@@ -143,7 +143,7 @@ namespace brireTor
                         else
                         {
                             // If a stored setting has no default element, it is left untouched.
-                            XElement xdefault = xSetting.XPathSelectElements("default").Select(n => n).SingleOrDefault();
+                            XElement xdefault = xSetting.XPathSelectElements("default").SingleOrDefault();
                             if (xdefault != null)
                             {
                                 // Both values are rewritten only when the base default has
@@ -154,7 +154,7 @@ namespace brireTor
                                 {
                                     xdefault.Value = s.DefaultValue.ToString();
                                     // overwrite actual with default
-                                    XElement xactual = xSetting.XPathSelectElements("actual").Select(n => n).Single();
+                                    XElement xactual = xSetting.XPathSelectElements("actual").Single();
                                     xactual.Value = s.DefaultValue.ToString();
                                 }
                             }
@@ -173,15 +173,13 @@ namespace brireTor
             // The name is placed inside the XPath literal and selects the actual element of the
             // matching setting.
             string xpath = String.Format("settings/setting[@name='{0}']/actual", name);
-            string setting = GetApplicationSetting(xpath);
-            return setting;
+            return GetApplicationSetting(xpath);
         }
 
         public string GetApplicationSettingDefault(string name)
         {
             string xpath = String.Format("settings/setting[@name='{0}']/default", name);
-            string setting =GetApplicationSetting(xpath);
-            return setting;
+            return GetApplicationSetting(xpath);
         }
 
         /// <summary>
@@ -200,9 +198,7 @@ namespace brireTor
             }
 
             // Single throws when the setting is absent from the file or appears more than once.
-            XElement xsetting = xdoc.XPathSelectElements(xpath).Select(n => n).Single();
-            string settingValue = xsetting.Value;
-            return settingValue;
+            return xdoc.XPathSelectElements(xpath).Single().Value;
         }
 
         /// <summary>
@@ -214,7 +210,7 @@ namespace brireTor
             // set the actual
             XDocument xdoc = GetXmlFileFromIsolateStorage(AppStorageFile);
             string actual_xpath = string.Format("settings/setting[@name='{0}']/actual", appSettingName);
-            XElement xactual = xdoc.XPathSelectElements(actual_xpath).Select(n => n).Single();
+            XElement xactual = xdoc.XPathSelectElements(actual_xpath).Single();
             xactual.Value =  value;
             SaveXmlFileInStorage(AppStorageFile, xdoc, FileMode.Truncate);
         }
@@ -227,10 +223,10 @@ namespace brireTor
             // The new default is read from the Settings collection, not from the file, so it
             // reflects the values currently compiled into the assembly.
             string defaultValue = Settings[appSettingName].DefaultValue.ToString();
-            XElement xdefault = xdoc.XPathSelectElements(default_xpath).Select(n => n).Single();
+            XElement xdefault = xdoc.XPathSelectElements(default_xpath).Single();
            
             string actual_xpath = string.Format("settings/setting[@name='{0}']/actual", appSettingName);
-            XElement xactual = xdoc.XPathSelectElements(actual_xpath).Select(n => n).Single();
+            XElement xactual = xdoc.XPathSelectElements(actual_xpath).Single();
             
             xdefault.Value = defaultValue;
             xactual.Value = defaultValue;
@@ -261,8 +257,7 @@ namespace brireTor
             using (IsolatedStorageFileStream isoStream = new IsolatedStorageFileStream(AppStorageFile, System.IO.FileMode.Open, isoStorage))
             {
                 StreamReader reader = new StreamReader(isoStream);
-                XDocument d = XDocument.Load(reader);
-                return d;
+                return XDocument.Load(reader);
             }
         }
 

@@ -15,8 +15,7 @@ namespace brireTor
 
             // The result is truncated toward zero; for example, 720 twips at 96 DPI gives 48
             // pixels.
-            int xPixels = (int)(twips * inchesPerTwip * source.DpiX);
-            return xPixels;
+            return (int)(twips * inchesPerTwip * source.DpiX);
         }
 
         public static int ConvertTwipsToYPixels(this Graphics source, int twips)
@@ -24,8 +23,7 @@ namespace brireTor
             // how many inches per twip
             const double inchesPerTwip = 1.0 / 1440.0;
 
-            int xPixels = (int)(twips * inchesPerTwip * source.DpiY);
-            return xPixels;
+            return (int)(twips * inchesPerTwip * source.DpiY);
         }
     }
 }
