@@ -30,7 +30,7 @@ namespace brireTor
 				case IacAttributeType.iaValue:
 					ret = attrib.Value;
 					if(attrib.Name == "Values")
-						ret = new MultiLineString(attrib.Value == null ? "":attrib.Value.ToString());;
+						ret = new MultiLineString(attrib.Value == null ? "":attrib.Value.ToString());
 					break;
 
 					// Color - convert from OLE to .net
@@ -41,7 +41,7 @@ namespace brireTor
 					// Font - convert from string to system.drawing.font
 				case IacAttributeType.iaFont:
 					string strValue = attrib.Value == null ? ((IacObject)obj.GetDocument()).Attribute("DefaultFont").Value.ToString():attrib.Value.ToString();
-					string[] fontInfo = Convert.ToString(strValue).Split(",".ToCharArray());
+					string[] fontInfo = strValue.Split(",".ToCharArray());
 
 					string fontName = fontInfo[0];
 					float fontSize = Convert.ToSingle(fontInfo[1], CultureInfo.InvariantCulture);
@@ -92,7 +92,7 @@ namespace brireTor
 			// Color - Convert from .net to OLE colors
 			if(e.Value is System.Drawing.Color)
 			{
-				ret = Convert.ToInt32(System.Drawing.ColorTranslator.ToWin32((Color) e.Value));
+				ret = System.Drawing.ColorTranslator.ToWin32((Color) e.Value);
 			}
 
 			return ret;

@@ -75,10 +75,10 @@ namespace brireTor
             if (GetObjectType(obj) == IacObjectType.iaotForm)
             {
                 // add these
-                obj.CreateAttribute("GroupName", IacAttributeType.iaValue, "Fields with same GroupName will auto-fill", Convert.ToChar("X"));
-                obj.CreateAttribute("CanAnnex", IacAttributeType.iaBool, "Can this field be annexed?", Convert.ToChar("X"));
-                obj.CreateAttribute("AnnexTitle", IacAttributeType.iaValue, "Title used if field is annexed", Convert.ToChar("X"));
-                obj.CreateAttribute("Caps", IacAttributeType.iaBool, "Force field contents to be CAPS", Convert.ToChar("X"));
+                obj.CreateAttribute("GroupName", IacAttributeType.iaValue, "Fields with same GroupName will auto-fill", 'X');
+                obj.CreateAttribute("CanAnnex", IacAttributeType.iaBool, "Can this field be annexed?", 'X');
+                obj.CreateAttribute("AnnexTitle", IacAttributeType.iaValue, "Title used if field is annexed", 'X');
+                obj.CreateAttribute("Caps", IacAttributeType.iaBool, "Force field contents to be CAPS", 'X');
             }
 
             int c = 0;
@@ -114,8 +114,6 @@ namespace brireTor
                     Description =tempatt.HelpString,
                     DefaultValue = IacConverter.ConvertForGrid(obj, tempatt),
                };
-
-                tempSpec.DefaultValue = IacConverter.ConvertForGrid(obj, tempatt);
 
                 tempSpec.ConverterTypeName = typeof(MultiLineStringConverter).FullName;
                 tempSpec.EditorTypeName = typeof(MultiLineStringEditor).FullName;
